@@ -50,10 +50,11 @@ namespace RadioAccess
         }
 
         /// <summary>
-        /// Navigates App.RootFrame to the DefaultTask's NavigationPage in the manifest.
+        /// Navigates App.RootFrame to the DefaultTask's NavigationPage in the manifest; the new page has no focus.
         /// </summary>
         public static void Open()
         {
+            focused = null;
             XElement manifest = Application.ReadResource(typeof(App).Assembly, new Uri("WMAppManifest.xml", UriKind.Relative));
             string page = (string)manifest.Descendants("DefaultTask").First().Attribute("NavigationPage");
             App.RootFrame.Navigate(new Uri("/" + page, UriKind.Relative));
