@@ -95,14 +95,14 @@ namespace RadioAccess
             if (ok_f && ok_fl)
                 trace.Text = "Got settings from phone!";
             else
-                trace.Text = "Frequency: " + (ok_f ? "ok" : "failed") + ", frequencyLocked: " + (ok_fl ? "ok" : "failed");
+                trace.Text += "; Frequency: " + (ok_f ? "ok" : "failed") + ", frequencyLocked: " + (ok_fl ? "ok" : "failed");
 
             return comSettings;
         }
 
         private void WritePhoneSettings()
         {
-            if (radioInterface == null)
+            if (radioInterface == null || currSettings.frequency == Settings.dummySettings.frequency)
             {
                 trace.Text = "Can't write settings";
                 return;
@@ -110,7 +110,7 @@ namespace RadioAccess
             try
             {
                 // Writes the lock state and the frequency together, so toggling the lock also
-                // sends whatever frequency is currently held in memory.
+                // sends whatever frequency is currently held in memory, unless it is the dummy -1.
                 radioInterface.RadioSetFrequency(currSettings.frequencyLocked, currSettings.frequency);
                 trace.Text = "Wrote settings to phone!";
             }

@@ -53,6 +53,19 @@ namespace RadioAccess.Tests
         }
 
         [Fact]
+        public void LockAfterAFailedReadWritesNoDummyFrequency()
+        {
+            UnreadableRadio radio = new UnreadableRadio();
+            this.app.Resources["OddtCom"] = radio;
+            PhoneHost.Open();
+            MainPage page = (MainPage)App.RootFrame.Content;
+            Assert.Equal("-1 (unlocked)", page.frequencyBox.Text);
+            PhoneHost.Tap("lockUnlockButton");
+            Assert.False(radio.Written);
+            Assert.Equal("Can't write settings", page.trace.Text);
+        }
+
+        [Fact]
         public void TextThatIsNoFrequencyKeepsTheOldOne()
         {
             MainPage page = Open(true, 120);
@@ -90,6 +103,24 @@ namespace RadioAccess.Tests
             Assert.Equal("radioInterface == null", page.trace.Text);
             PhoneHost.Tap("lockUnlockButton");
             Assert.Equal("Can't write settings", page.trace.Text);
+        }
+
+        /// <summary>
+        /// A radio whose reads fail; it notes whether anything was written to it.
+        /// </summary>
+        private class UnreadableRadio : IRadioAccessInterface
+        {
+            public bool Written;
+
+            public void RadioGetFrequency(out bool enabled, out int frequency)
+            {
+                throw new InvalidOperationException("radio busy");
+            }
+
+            public void RadioSetFrequency(bool enabled, int frequency)
+            {
+                this.Written = true;
+            }
         }
     }
 }
