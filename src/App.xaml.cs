@@ -6,7 +6,6 @@ using System.Windows.Markup;
 using System.Windows.Navigation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
-using RadioAccess;
 
 namespace RadioAccess
 {
@@ -42,7 +41,7 @@ namespace RadioAccess
                     this.Resources.Add("OddtCom", comObject);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
